@@ -1,0 +1,41 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+using UnityEngine.Events;
+using UnityEngine.Purchasing;
+using EpicBattle;
+
+/// <summary>
+/// Adds the head count.
+/// </summary>
+public class AddHeadCntIAPBtn : IAPButton {
+
+	protected override void OnValidate() {
+		base.OnValidate ();
+		// Forced on every validation, so the inspector value is overwritten.
+		m_ProductID = "com.unlock.addhero";
+	}
+
+	protected override void OnBtn() {
+		if (m_HasPurchased) {
+			return;
+		}
+		
+		// Only the success flag is used; the hero ID argument is ignored.
+		Purchaser.Instance.BuySlot (delegate (int heroID, bool success) {
+			if (success) {
+				handleSuccessCase();
+			} else {
+				Popup.showPopup("Error", "Add gold failed!");
+			}
+		});
+	}
+
+	private void handleSuccessCase() {
+		GameLevelBase world = FindObjectOfType<GameLevelBase> ();
+		world.MaxSoldierCount += m_valueAdd;
+		world.updateMeatAndSoldierCount();
+		// Marks this as purchased so that later presses do nothing until Reset.
+		Disable();
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Inherits all placement and budget behaviour from GameLevelBase unchanged.
+/// </summary>
+public class GameLevel7 : GameLevelBase {
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Inherits all placement and budget behaviour from GameLevelBase unchanged.
+/// </summary>
+public class GameLevel9 : GameLevelBase {
+
+}
