@@ -1,6 +1,7 @@
 using GoogleMobileAds.Api;
 using System;
 using UnityEngine;
+using external;
 
 /// <summary>
 /// Wraps one banner, one interstitial and the shared rewarded-video instance, and stays alive

@@ -59,6 +59,7 @@ public class GameLevelBase : MonoBehaviour {
 		m_SoldierPickSize = heroSprite.bounds.size;
 		m_Background = Background.Instance.BackgroundSprite;
 		m_Boundary = Background.Instance.BoundarySprite;
+		GameController.Instance.CurrentState = GameState.Prepare;
 		updateLockScreen ();
 		updateButtonPlay ();
 		updateMeatAndSoldierCount ();

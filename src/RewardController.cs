@@ -1,4 +1,5 @@
 using UnityEngine;
+using external;
 
 using System.Collections.Generic;
 

@@ -47,11 +47,10 @@ public class SingleAnimator : MonoBehaviour
         int frameIdx = (int)(m_time * framesPerSecond * speed);
         if (!is_loop)
         {
-            // Non-looping playback stops at the last frame; while frameIdx equals Length, the
-            // modulo below shows frame 0 for that tick.
-            if (frameIdx > sprites.Length)
+            // Non-looping playback stops on the last frame.
+            if (frameIdx >= sprites.Length)
             {
-                return;
+                frameIdx = sprites.Length - 1;
             }
         }
 

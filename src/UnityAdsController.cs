@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.Advertisements;
+using external;
 using System.Collections;
 
 /// <summary>

@@ -126,8 +126,8 @@ public class UserManager : Singleton<UserManager> {
 
 	public void WinLevel (int level) {
 		string key = KeyForLevel();
-		// Stores the level as given, so a later call with a lower number replaces a higher one.
-		PlayerPrefs.SetInt(key, level);
+		// Keeps the highest level won, so winning a lower level again locks nothing.
+		PlayerPrefs.SetInt(key, Mathf.Max(level, PlayerPrefs.GetInt(key, 0)));
 		PlayerPrefs.Save ();
 	}
 
