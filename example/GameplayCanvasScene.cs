@@ -39,7 +39,7 @@ public static class GameplayCanvasScene {
 		Host.Set (soldierCard, "m_Image", card.gameObject.AddComponent<Image> ());
 		Host.Set (soldierCard, "m_TextName", card.GetComponentInChildren<Text> ());
 		Host.Set (soldierCard, "m_TextMeat", Views.text ("Meat", card.gameObject));
-		Host.Set (soldierCard, "m_Selected", Views.panel ("Selected", card.gameObject));
+		Host.Set (soldierCard, "m_Selected", Views.text ("Selected", card.gameObject, "(selected)").gameObject);
 		Host.Set (gameplay, "m_CardTemplate", soldierCard);
 		Views.text ("MeatLabel", sub, "Meat left");
 		Host.Set (gameplay, "m_TextMeatCount", Views.text ("TextMeat", sub));

@@ -59,10 +59,11 @@ public static class Program {
 	}
 
 	/// <summary>
-	/// Clicks a button found by object name or label, the shown ones first.
+	/// Clicks a button found by object name or label: a shown one before a hidden one, and the
+	/// newest first, as it is drawn on top.
 	/// </summary>
 	static void click (string name) {
-		Button button = Host.All<Button> ().Where (b => b.name == name || label (b) == name)
+		Button button = Host.All<Button> ().Reverse ().Where (b => b.name == name || label (b) == name)
 			.OrderBy (b => b.gameObject.activeInHierarchy ? 0 : 1).FirstOrDefault ();
 		if (button == null) {
 			Host.Print ("There is no button " + name);
