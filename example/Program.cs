@@ -73,7 +73,8 @@ public static class Program {
 			Host.Print (name + " is not interactable");
 		} else {
 			button.onClick.Invoke ();
-			Host.Frame ();
+			// A scene that the click loads starts on the frame after it is built.
+			Host.Run (2 * Host.Step);
 		}
 	}
 

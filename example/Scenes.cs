@@ -37,6 +37,8 @@ public static class Scenes {
 		boundary.transform.localScale = new Vector3 (0.01f, 1f, 1f);
 		boundary.AddComponent<SpriteRenderer> ().sprite = Resources.Load<Sprite> ("Backgrounds/boundary");
 
+		// The canvas comes first, so its Start hides both panels before the level's Start locks.
+		GameplayCanvasScene.build ();
 		Views.node ("GameController", null).AddComponent<GameController> ();
 		System.Type levelType = n <= 10 ? typeof(GameLevelBase).Assembly.GetType ("GameLevel" + n) : typeof(GameLevelBase);
 		GameLevelBase level = (GameLevelBase)Views.node ("GameLevel", null).AddComponent (levelType);
@@ -50,7 +52,6 @@ public static class Scenes {
 		Host.Set (utils, "m_SetupComplete", true);
 		Views.node ("SoldierModelLoader", null).AddComponent<SoldierModelLoader> ();
 		Views.node ("DesignCalculate", null).AddComponent<DesignCalculate> ();
-		GameplayCanvasScene.build ();
 
 		for (int i = 0; i < n; i++) {
 			SoldierComponent enemy = Object.Instantiate (Resources.Load<SoldierComponent> ("Units/Hero_0" + (i % 3 + 1)));

@@ -74,12 +74,13 @@ public class FightTests : GameTest {
 
 	[Fact]
 	public void ALostFightPays10 () {
+		Singleton<UserManager>.getInstance ().WinLevel (2);
 		load ("lv3");
 		place (-3f, 0f);
 		fight ();
 		Assert.Equal (GameState.End_Lose, GameController.Instance.CurrentState);
 		Assert.Equal (110, diamonds);
-		Assert.Equal (0, Singleton<UserManager>.getInstance ().MaxWonLevel ());
+		Assert.Equal (2, Singleton<UserManager>.getInstance ().MaxWonLevel ());
 	}
 
 	[Fact]
