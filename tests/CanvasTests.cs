@@ -120,7 +120,7 @@ public class CanvasTests : GameTest {
 		place (-3f, 1f);
 		fight ();
 		Host.Run (1.6f);
-		Assert.Equal (new[] { "Level completion !", "+ 30", "130", "Next level" }, new[] { text ("Title"), text ("BonusDiamond"), text ("TotalDiamond"), shown ("NextLevel").GetComponentInChildren<Text> ().text });
+		Assert.Equal (new[] { "Level completion !", "+ 30", "130", "Next level" }, new[] { text ("Title"), text ("BonusDiamond"), text ("TotalDiamond"), label ("NextLevel") });
 		run ("click NextLevel");
 		Assert.Equal ("Level 2", text ("TextLevel"));
 		Assert.Null (shown ("GameEnd"));
@@ -133,7 +133,7 @@ public class CanvasTests : GameTest {
 		place (-3f, 0f);
 		fight ();
 		Host.Run (1.6f);
-		Assert.Equal (new[] { "<color=red>Level failed !</color>", "+ 10", "110", "Play again" }, new[] { text ("Title"), text ("BonusDiamond"), text ("TotalDiamond"), shown ("NextLevel").GetComponentInChildren<Text> ().text });
+		Assert.Equal (new[] { "<color=red>Level failed !</color>", "+ 10", "110", "Play again" }, new[] { text ("Title"), text ("BonusDiamond"), text ("TotalDiamond"), label ("NextLevel") });
 		run ("click Play again");
 		Assert.Equal ("Level 3", text ("TextLevel"));
 		Assert.Equal (GameState.Prepare, GameController.Instance.CurrentState);

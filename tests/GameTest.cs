@@ -47,6 +47,8 @@ public abstract class GameTest : IDisposable {
 
 	protected static string text (string name) { return shown (name).GetComponent<Text> ().text; }
 
+	protected static string label (string name) { return shown (name).GetComponentInChildren<Text> ().text; }
+
 	protected static int diamonds { get { return external.Singleton<UserManager>.getInstance ().CurrentDiamond; } }
 
 	protected static int said (string line) { return Host.Output.Count (l => l.Contains (line)); }
