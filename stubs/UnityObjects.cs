@@ -116,7 +116,7 @@ namespace UnityEngine {
 		public static void print (object message) { Debug.Log (message); }
 	}
 
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		[NonSerialized] internal Transform m_Parent;
 		[NonSerialized] internal List<Transform> m_Children = new List<Transform> ();
 		Vector3 m_LocalPosition, m_LocalScale = Vector3.one, m_LocalEuler;
@@ -130,9 +130,6 @@ namespace UnityEngine {
 			set { m_LocalPosition = m_Parent == null ? value : Vector3.Unscale (value - m_Parent.position, m_Parent.lossyScale); }
 		}
 		public Transform parent { get { return m_Parent; } set { SetParent (value); } }
-		public int childCount { get { return m_Children.Count; } }
-		public Transform GetChild (int index) { return m_Children[index]; }
-		public IEnumerator GetEnumerator () { return m_Children.ToList ().GetEnumerator (); }
 
 		public void SetParent (Transform parent, bool worldPositionStays = true) {
 			Vector3 world = position;

@@ -132,14 +132,13 @@ namespace UnityEngine {
 
 	public class Renderer : Behaviour {
 		public int sortingOrder;
-		public virtual Bounds bounds { get { return new Bounds (transform.position, Vector3.zero); } }
 	}
 
 	public class SpriteRenderer : Renderer {
 		public Sprite sprite;
 		public Color color = Color.white;
 		public bool flipX;
-		public override Bounds bounds {
+		public Bounds bounds {
 			get { return new Bounds (transform.position, sprite == null ? Vector3.zero : Vector3.Scale (sprite.bounds.size, transform.lossyScale)); }
 		}
 	}

@@ -15,7 +15,6 @@ namespace UnityEngine.Events {
 	public class UnityEvent : UnityEventBase {
 		List<UnityAction> m_Listeners = new List<UnityAction> ();
 		public void AddListener (UnityAction call) { m_Listeners.Add (call); }
-		public void RemoveListener (UnityAction call) { m_Listeners.Remove (call); }
 		public void RemoveAllListeners () { m_Listeners.Clear (); }
 		public void Invoke () {
 			foreach (UnityAction call in m_Listeners.ToArray ()) call ();
@@ -40,7 +39,6 @@ namespace UnityEngine.UI {
 
 	public class Image : Behaviour {
 		public Sprite sprite;
-		public Color color = Color.white;
 	}
 
 	public class Button : Behaviour {

@@ -115,10 +115,7 @@ public class CanvasTests : GameTest {
 
 	[Fact]
 	public void AfterAWinTheEndPanelLeadsToTheNextLevel () {
-		load ("lv1");
-		place (-3f, 0f);
-		place (-3f, 1f);
-		fight ();
+		win ();
 		Host.Run (1.6f);
 		Assert.Equal (new[] { "Level completion !", "+ 30", "130", "Next level" }, new[] { text ("Title"), text ("BonusDiamond"), text ("TotalDiamond"), label ("NextLevel") });
 		run ("click NextLevel");
@@ -128,10 +125,7 @@ public class CanvasTests : GameTest {
 
 	[Fact]
 	public void AfterALossTheEndPanelPlaysTheLevelAgain () {
-		Singleton<UserManager>.getInstance ().WinLevel (2);
-		load ("lv3");
-		place (-3f, 0f);
-		fight ();
+		lose ();
 		Host.Run (1.6f);
 		Assert.Equal (new[] { "<color=red>Level failed !</color>", "+ 10", "110", "Play again" }, new[] { text ("Title"), text ("BonusDiamond"), text ("TotalDiamond"), label ("NextLevel") });
 		run ("click Play again");
@@ -154,10 +148,7 @@ public class CanvasTests : GameTest {
 
 	[Fact]
 	public void DiamondsAndTheLevelWonOutliveARestart () {
-		load ("lv1");
-		place (-3f, 0f);
-		place (-3f, 1f);
-		fight ();
+		win ();
 		restart ("lv2");
 		Assert.Equal (130, diamonds);
 		Assert.Null (shown ("GameLock"));

@@ -59,10 +59,7 @@ public class FightTests : GameTest {
 
 	[Fact]
 	public void AWonFightPays30RecordsTheLevelAndOpensTheEndPanelLater () {
-		load ("lv1");
-		place (-3f, 0f);
-		place (-3f, 1f);
-		fight ();
+		win ();
 		Assert.Equal (GameState.End_Win, GameController.Instance.CurrentState);
 		Assert.Equal (130, diamonds);
 		Assert.Equal (1, Singleton<UserManager>.getInstance ().MaxWonLevel ());
@@ -74,10 +71,7 @@ public class FightTests : GameTest {
 
 	[Fact]
 	public void ALostFightPays10 () {
-		Singleton<UserManager>.getInstance ().WinLevel (2);
-		load ("lv3");
-		place (-3f, 0f);
-		fight ();
+		lose ();
 		Assert.Equal (GameState.End_Lose, GameController.Instance.CurrentState);
 		Assert.Equal (110, diamonds);
 		Assert.Equal (2, Singleton<UserManager>.getInstance ().MaxWonLevel ());
@@ -133,15 +127,5 @@ public class FightTests : GameTest {
 		Assert.Equal (1, said ("removing soldier side Enemy"));
 		Host.Frame ();
 		Assert.Empty (heroes (Side.Enemy));
-	}
-
-	[Fact]
-	public void TheLastOfMySideLosesTheGame () {
-		load ("lv1");
-		place (-3f, 0f);
-		GameController.Instance.StartGame ();
-		heroes (Side.Mine) [0].HitDamage (500);
-		Assert.Equal (GameState.End_Lose, GameController.Instance.CurrentState);
-		Assert.Equal (110, diamonds);
 	}
 }

@@ -63,6 +63,22 @@ public abstract class GameTest : IDisposable {
 		Host.Run (0.6f);
 	}
 
+	/// <summary>Two heroes against lv1's single enemy.</summary>
+	protected static void win () {
+		load ("lv1");
+		place (-3f, 0f);
+		place (-3f, 1f);
+		fight ();
+	}
+
+	/// <summary>One hero against the three enemies of lv3, unlocked by winning lv2.</summary>
+	protected static void lose () {
+		external.Singleton<UserManager>.getInstance ().WinLevel (2);
+		load ("lv3");
+		place (-3f, 0f);
+		fight ();
+	}
+
 	protected static void fight () {
 		run ("click Play");
 		for (int i = 0; i < 3000 && GameController.Instance.CurrentState == GameState.Playing; i++) {

@@ -102,10 +102,7 @@ public class RewardTests : GameTest {
 
 	[Fact]
 	public void TheDiamondVideoPaysAfterAWinAndTheTotalRisesLater () {
-		load ("lv1");
-		place (-3f, 0f);
-		place (-3f, 1f);
-		fight ();
+		win ();
 		Host.Run (1.6f);
 		Assert.Equal (1, said ("[AdMob test ad] interstitial shown"));
 		Assert.Equal ("+ 130", label ("AddDiamond"));
