@@ -85,7 +85,8 @@ public class GameController : MonoBehaviour
         Debug.Log("removing soldier side " + soldier.Side);
         
         int num = FindAliveSoldier(soldier.Side).Count;
-        if (num == 0)
+        // Only the first side to be emptied ends the game; a death after that pays nothing.
+        if (num == 0 && CurrentState == GameState.Playing)
         {
             // Losing pays 10 diamonds and winning pays 30, plus recording the level as won.
             if (soldier.Side == Side.Mine)

@@ -112,7 +112,7 @@ public class FightTests : GameTest {
 	}
 
 	[Fact]
-	public void DamageLessDefenceKillsOnceAndPaysOnce () {
+	public void DamageLessDefenceKillsOnceAndTheGameEndsAndPaysOnce () {
 		load ("lv1");
 		place (-3f, 0f);
 		GameController.Instance.StartGame ();
@@ -123,6 +123,8 @@ public class FightTests : GameTest {
 		Assert.Equal (89, enemy.HP);
 		enemy.HitDamage (500);
 		enemy.HitDamage (500);
+		heroes (Side.Mine) [0].HitDamage (500);
+		Assert.Equal (GameState.End_Win, GameController.Instance.CurrentState);
 		Assert.Equal (130, diamonds);
 		Assert.Equal (1, said ("removing soldier side Enemy"));
 		Host.Frame ();
