@@ -56,7 +56,7 @@ public class EpicCharacterItem : MonoBehaviour {
 			m_CharacterAttImage.sprite = m_AttackSprites[i];
 			yield return new WaitForSeconds(1f/6);
 		}
-		yield return coroutineAnimIdle();
+		StartCoroutine(coroutineAnimIdle());
 	}
 
 	void enableAttack (bool enabled) {

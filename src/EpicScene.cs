@@ -109,7 +109,7 @@ public class EpicScene : MonoBehaviour {
 	}
 
 	void OnIAPInitCompleted (ProductCollection productCollection) {
-		
+		m_iapPurchase.OnInitCompleted -= OnIAPInitCompleted;
 		Loading.hideLoading ();
 		
 		foreach (Product product in productCollection.all) {

@@ -189,8 +189,8 @@ public class GameController : MonoBehaviour
         foreach(var s in m_soldiers)
         {
             // Lower y gives a higher sorting order, so soldiers further down the screen are drawn
-            // in front: y 1.5 gives 99999850.
-            s.SpriteRenderer.sortingOrder = Mathf.RoundToInt(100000000 - s.transform.position.y * 100);
+            // in front: y 1.5 gives 9850, within the 16 bits that the order holds.
+            s.SpriteRenderer.sortingOrder = Mathf.RoundToInt(10000 - s.transform.position.y * 100);
         }
     }
 }

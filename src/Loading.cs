@@ -38,7 +38,7 @@ public class Loading : MonoBehaviour {
 	}
 	
 	IEnumerator coroutineDestroy() {
-		yield return m_CanvasFadeEffect.Duration;
+		yield return new WaitForSeconds(m_CanvasFadeEffect.Duration);
 		DestroyObject(this.gameObject);
 	}
 

@@ -27,6 +27,7 @@ public class SoldierAttack : MonoBehaviour
     SpriteRenderer m_spriteRenderer;
 
     float m_time;
+    int m_frame = -1;
     bool m_checkHit;
 
     SoldierComponent m_enemy;
@@ -181,11 +182,14 @@ public class SoldierAttack : MonoBehaviour
         }
 
         int frameIdx = (int)(m_time * m_fps);
+        // A frame lasts several ticks: the flag resets and the sound plays on its first tick only.
+        bool newFrame = frameIdx != m_frame;
+        m_frame = frameIdx;
         frameIdx %= m_sprites.Length;
 
         m_spriteRenderer.sprite = m_sprites[frameIdx];
         // Each new cycle resets the hit flag and faces the current enemy again.
-        if (frameIdx == 0)
+        if (frameIdx == 0 && newFrame)
         {
             m_checkHit = false;
             if (Enemy != null && Enemy.Position.x > m_soldierComponent.Position.x)
@@ -242,7 +246,7 @@ public class SoldierAttack : MonoBehaviour
                 return;
             }
 
-            if(m_AudioSource)
+            if(m_AudioSource && newFrame)
             {
                 m_AudioSource.Play();
             }

@@ -131,7 +131,12 @@ namespace UnityEngine {
 	}
 
 	public class Renderer : Behaviour {
-		public int sortingOrder;
+		int m_SortingOrder;
+		/// <summary>As in the engine, held in 16 bits: larger values clamp.</summary>
+		public int sortingOrder {
+			get { return m_SortingOrder; }
+			set { m_SortingOrder = System.Math.Clamp (value, short.MinValue, short.MaxValue); }
+		}
 	}
 
 	public class SpriteRenderer : Renderer {

@@ -17,7 +17,9 @@ public class EpicTests : GameTest {
 	public void TheUnlockScreenSellsEachLockedHeroInTurn () {
 		load ("Epic");
 		Assert.NotNull (find<Loading> ());
-		Host.Run (1f);
+		Host.Run (0.6f);
+		Assert.NotNull (find<Loading> ());
+		Host.Run (0.4f);
 		Assert.Null (find<Loading> ());
 		Assert.Equal (new[] { "100", "60", "$0.99" }, new[] { text ("TotalDiamond"), label ("UnlockDiamond"), label ("UnlockIAP") });
 		Assert.Null (shown ("Character1"));

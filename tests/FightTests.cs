@@ -112,6 +112,31 @@ public class FightTests : GameTest {
 	}
 
 	[Fact]
+	public void AnAttackHitsOncePerCycleEvenOnItsFirstFrame () {
+		load ("lv1");
+		place (0f, 0f);
+		SoldierComponent enemy = heroes (Side.Enemy) [0];
+		enemy.transform.position = new Vector3 (0.9f, 0f, 0f);
+		Host.Set (heroes (Side.Mine) [0].AttackComp, "m_damageFrameIndex", 0);
+		run ("click Play");
+		for (int i = 0; i < 100 && enemy.HP == 100; i++) {
+			Host.Frame ();
+		}
+		Host.Run (0.25f);
+		Assert.Equal (92, enemy.HP);
+	}
+
+	[Fact]
+	public void SoldiersLowerOnTheFieldAreDrawnInFront () {
+		load ("lv1");
+		place (-3f, 0f);
+		place (-3f, 1f);
+		run ("click Play");
+		SpriteRenderer[] bottomUp = heroes (Side.Mine).OrderBy (s => s.Position.y).Select (s => s.SpriteRenderer).ToArray ();
+		Assert.True (bottomUp [0].sortingOrder > bottomUp [1].sortingOrder);
+	}
+
+	[Fact]
 	public void DamageLessDefenceKillsOnceAndTheGameEndsAndPaysOnce () {
 		load ("lv1");
 		place (-3f, 0f);
