@@ -135,7 +135,7 @@ public class GameplayCanvas : MonoBehaviour {
 
 	private int m_CurrentLevel;
 
-	private List<SoldierCard> m_ListSoldierItemTeled = new List<SoldierCard>();
+	private List<SoldierCard> m_ListSoldierCard = new List<SoldierCard>();
 
 	#endregion
 	
@@ -172,7 +172,7 @@ public class GameplayCanvas : MonoBehaviour {
 			// Passing false keeps the template's local layout inside the container.
 			SoldierCard item = Instantiate<SoldierCard>(m_CardTemplate, m_ItemContainer, false);
 			item.updateData(model, onSelectCard);
-			m_ListSoldierItemTeled.Add(item);
+			m_ListSoldierCard.Add(item);
 		}
 		
 		initUI ();
@@ -295,11 +295,11 @@ public class GameplayCanvas : MonoBehaviour {
 	/// Resets the soldier card.
 	/// </summary>
 	private void resetSoldierCard() {
-		foreach (SoldierCard card in m_ListSoldierItemTeled) {
+		foreach (SoldierCard card in m_ListSoldierCard) {
 			card.unSelect ();
 		}
 		// Always selects the first card, so at least one card must exist.
-		m_ListSoldierItemTeled [0].onSelect ();
+		m_ListSoldierCard [0].onSelect ();
 	}
 
 	private void onSelectCard(int soldierID, bool isSelect) {
@@ -311,7 +311,7 @@ public class GameplayCanvas : MonoBehaviour {
 		}
 
 		// Keeps only one card selected at a time.
-		foreach (SoldierCard card in m_ListSoldierItemTeled) {
+		foreach (SoldierCard card in m_ListSoldierCard) {
 			if (card.HeroID != soldierID) {
 				card.unSelect ();
 			}
