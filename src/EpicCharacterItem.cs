@@ -44,7 +44,7 @@ public class EpicCharacterItem : MonoBehaviour {
 		for (int step = 0; step < 5; step++) {
 			for (int i = 0; i < m_IdleSprites.Count; i++) {
 				m_CharacterIdleImage.sprite = m_IdleSprites[i];
-				yield return new WaitForSeconds(1f/6);
+				yield return new WaitForSeconds(1f / FPS);
 			}
 		}
 		yield return coroutineAnimAttack();
@@ -54,7 +54,7 @@ public class EpicCharacterItem : MonoBehaviour {
 		enableAttack (true);
 		for (int i = 0; i < m_AttackSprites.Count; i++) {
 			m_CharacterAttImage.sprite = m_AttackSprites[i];
-			yield return new WaitForSeconds(1f/6);
+			yield return new WaitForSeconds(1f / FPS);
 		}
 		StartCoroutine(coroutineAnimIdle());
 	}
