@@ -26,11 +26,9 @@ public class AdmobControler : Singleton<AdmobControler>
     // Use this for initialization
     private void Awake()
     {
-        string id = APP_ID;
-
         // Initialization must come before any request below, since the ad objects are created and
         // loaded right after it.
-        MobileAds.Initialize(id);
+        MobileAds.Initialize(APP_ID);
 
         RequestBanner();
         // Handlers are attached before the first load so the loaded and failed events of that load
@@ -48,12 +46,11 @@ public class AdmobControler : Singleton<AdmobControler>
         {
             return;
         }
-        string id = BANNER_ID;
         // The banner is built and its handlers attached only once; later calls reuse it and only
         // send a new load request.
         if (m_bannerView == null)
         {
-            m_bannerView = new BannerView(id, AdSize.SmartBanner, AdPosition.Bottom);
+            m_bannerView = new BannerView(BANNER_ID, AdSize.SmartBanner, AdPosition.Bottom);
             m_bannerView.OnAdLoaded += HandleOnAdLoaded;
             // Called when an ad request failed to load.
             m_bannerView.OnAdFailedToLoad += HandleOnAdFailedToLoad;
@@ -137,13 +134,11 @@ public class AdmobControler : Singleton<AdmobControler>
         {
             return;
         }
-        string id = FULL_ID;
-
         // A null field means the last interstitial was destroyed; the handlers go onto the new
         // object only, so each fires once per event.
         if (m_fullscreen == null)
         {
-            m_fullscreen = new InterstitialAd(id);
+            m_fullscreen = new InterstitialAd(FULL_ID);
             m_fullscreen.OnAdLoaded += HandleOnAdLoaded;
             // Called when an ad request failed to load.
             m_fullscreen.OnAdFailedToLoad += HandleOnAdFailedToLoadFullScreen;
@@ -225,11 +220,9 @@ public class AdmobControler : Singleton<AdmobControler>
         {
             InitReward();
         }
-        string id = REWARD_VIDEO_ID;
-
         AdRequest request = new AdRequest.Builder().Build();
         // Load the rewarded video ad with the request.
-        m_rewardVideo.LoadAd(request, id);
+        m_rewardVideo.LoadAd(request, REWARD_VIDEO_ID);
     }
 
     void HandleRewardBasedVideoLoaded(object sender, EventArgs args)

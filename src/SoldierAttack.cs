@@ -120,10 +120,7 @@ public class SoldierAttack : MonoBehaviour
     {
         get
         {
-            float total = 1f;
-            float delayTime = m_sprites.Length / FPS; 
-            float dps = total / delayTime;
-            return dps * Damage;
+            return 1f / (m_sprites.Length / FPS) * Damage;
         }
     }
 

@@ -37,8 +37,7 @@ public class SoldierUtils : MonoBehaviour {
 	}
 
 	public static SoldierComponent spawnHero (int heroID) {
-		SoldierComponent a = GameObject.Instantiate(Resources.Load<SoldierComponent>("Units/Hero_" + heroID.ToString("D2")));
-		return a;
+		return GameObject.Instantiate(Resources.Load<SoldierComponent>("Units/Hero_" + heroID.ToString("D2")));
 	}
 
 	#region editor methods

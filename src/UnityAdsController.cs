@@ -11,12 +11,10 @@ public class UnityAdsController : Singleton<UnityAdsController>
     const string GAME_ID = "YOUR_UNITY_ADS_GAME_ID";
     const string REWARD_VIDEO_ZONE = "rewardedVideo";
 
-    string gameID = string.Empty;
     // Use this for initialization
     private void Awake()
     {
-        gameID = GAME_ID;
-        Advertisement.Initialize(gameID, true);
+        Advertisement.Initialize(GAME_ID, true);
     }
 
     public void ShowAd(string zone = "")
