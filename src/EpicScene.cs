@@ -137,7 +137,7 @@ public class EpicScene : MonoBehaviour {
 
 		popup.addCallback (0, "Yes", delegate {
 			if (Singleton<UserManager> .getInstance ().IsHeroUnlocked (m_CurrentItem.SoldierID)){
-				m_LockObject.gameObject.SetActive (false);
+				m_LockObject.SetActive (false);
 				return;
 			}
 
@@ -147,7 +147,7 @@ public class EpicScene : MonoBehaviour {
 					Loading.hideLoading ();
 					if (success) {
 						Singleton<UserManager> .getInstance ().UnlockHero (heroID);
-						m_LockObject.gameObject.SetActive (false);
+						m_LockObject.SetActive (false);
 						Popup.showPopup ("Unlock hero", "Hero unlocked!", string.Empty, null, string.Empty, null, string.Empty, null);
 					} else {
 						Popup.showPopup ("Unlock hero", "Unlock hero failed!", string.Empty, null, string.Empty, null, string.Empty, null);
@@ -170,14 +170,14 @@ public class EpicScene : MonoBehaviour {
 			SoldierInfoModel model = Singleton<ModelManager> .getInstance ().SoldierInfoByID (m_CurrentItem.SoldierID);
 			if (Singleton<UserManager> .getInstance ().IsHeroUnlocked (model.ID)){
 				Debug.Log ("already unlock");
-				m_LockObject.gameObject.SetActive (false);
+				m_LockObject.SetActive (false);
 				return;
 			}
 
 			if (Singleton<UserManager> .getInstance ().UseDiamond (model.CostUnlock)
 			    ) {
 				Singleton<UserManager> .getInstance ().UnlockHero (model.ID);
-				m_LockObject.gameObject.SetActive (false);
+				m_LockObject.SetActive (false);
 				Popup.showPopup ("Unlock hero", "Hero unlocked!", string.Empty, null, string.Empty, null, string.Empty, null);
 			} else {
 				Popup.showPopup ("Unlock hero", "Not enough diamond!", string.Empty, null, string.Empty, null, string.Empty, null);

@@ -141,10 +141,6 @@ public class GameController : MonoBehaviour
                 minDistance = dis;
             }
         }
-        if (nearestRival == null)
-        {
-            return nearestRival;
-        }
         return nearestRival;
     }
 

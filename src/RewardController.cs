@@ -56,7 +56,7 @@ public class RewardController : Singleton<RewardController>
 
         foreach (var r in rewards)
         {
-            r.OnReward(type, Mathf.RoundToInt(1));
+            r.OnReward(type, 1);
         }
     }
 
