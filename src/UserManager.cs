@@ -71,7 +71,7 @@ public class UserManager : Singleton<UserManager> {
 		string key = KeyForHero (heroID);
 		int isUnlock = PlayerPrefs.GetInt (key, 0);
 		// Any nonzero stored value counts as unlocked; UnlockHero writes 1.
-		return (isUnlock == 0) ? false : true;
+		return isUnlock != 0;
 	}
 
 	public void UnlockHero (int heroID) {
@@ -80,7 +80,7 @@ public class UserManager : Singleton<UserManager> {
 		PlayerPrefs.Save ();
 	}
 
-	public System.Collections.Generic.List<int> ListLockedHero () {
+	public List<int> ListLockedHero () {
 		List<int> listLockedHero = new List<int> ();
 
 		SoldierInfoModel[] soldierArray = Singleton<ModelManager> .getInstance ().SoldierArray;
@@ -109,10 +109,10 @@ public class UserManager : Singleton<UserManager> {
 	/// <summary>
 	/// Turns the 16-byte hash into 32 uppercase hex characters, two per byte.
 	/// </summary>
-	private string md5(string ss) {
+	private string md5(string text) {
 		using (MD5 md5Hash = MD5.Create())
 		{
-			byte[] data = Encoding.ASCII.GetBytes(ss);
+			byte[] data = Encoding.ASCII.GetBytes(text);
 			byte[] hashBytes = md5Hash.ComputeHash(data);
 
 			StringBuilder builder = new StringBuilder();
